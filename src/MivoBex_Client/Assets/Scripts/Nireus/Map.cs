@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Nireus
+{
+    public class Map<K, V> : Dictionary<K, V>
+    {
+    }
+}
