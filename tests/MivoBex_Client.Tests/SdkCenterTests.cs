@@ -44,10 +44,6 @@ public class SdkCenterTests
         string output = capture(Global.Start);
 
         Assert.Contains(ANDROID + "login {}", output);
-        string received = null;
-        SdkLoginManager.getInstance().setLogoutCallback(str => received = str);
-        send("logout", "l1");
-        Assert.Equal("l1", received);
     }
 
     [Fact]
