@@ -119,11 +119,13 @@ public class SdkCenterTests
         Assert.Equal("abc", login["passSsid"]);
         Assert.Equal("uc_abc", login["passName"]);
 
-        received = null;
         send("login", "{\"ssid\":\"\"}");
+        Assert.Equal("", received);
+        received = null;
         send("login", "");
+        Assert.Null(received);
         server.Stop();
         send("login", "{\"ssid\":\"abc\"}");
-        Assert.Null(received);
+        Assert.Equal("", received);
     }
 }

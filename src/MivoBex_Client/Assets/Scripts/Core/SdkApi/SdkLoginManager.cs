@@ -121,8 +121,11 @@ namespace SdkCenter
                     Debug.Log("SdkLoginUc onVerifySsid passName = " + passName);
 
                     callbackLogin(json_str);
+                    return;
                 }
             }
+
+            callbackLogin("");
         }
     }
 
