@@ -31,7 +31,7 @@ namespace SdkCenter
                 map = new Dictionary<string, string>();
             }
 
-            string param = JsonMapper.ToJson(map).ToString();
+            string param = JsonMapper.ToJson(map);
 
             callSdkApi("login", param);
         }
@@ -43,7 +43,7 @@ namespace SdkCenter
                 map = new Dictionary<string, string>();
             }
 
-            string param = JsonMapper.ToJson(map).ToString();
+            string param = JsonMapper.ToJson(map);
 
             callSdkApi("logout", param);
         }
@@ -55,7 +55,7 @@ namespace SdkCenter
                 map = new Dictionary<string, string>();
             }
 
-            string param = JsonMapper.ToJson(map).ToString();
+            string param = JsonMapper.ToJson(map);
 
             callSdkApi("pay", param);
         }
@@ -67,7 +67,7 @@ namespace SdkCenter
                 map = new Dictionary<string, string>();
             }
 
-            string param = JsonMapper.ToJson(map).ToString();
+            string param = JsonMapper.ToJson(map);
 
             callSdkApi("switchPassport", param);
         }
@@ -79,7 +79,7 @@ namespace SdkCenter
                 map = new Dictionary<string, string>();
             }
 
-            string param = JsonMapper.ToJson(map).ToString();
+            string param = JsonMapper.ToJson(map);
 
             callSdkApi("enterUserCenter", param);
         }
@@ -91,7 +91,7 @@ namespace SdkCenter
                 map = new Dictionary<string, string>();
             }
 
-            string param = JsonMapper.ToJson(map).ToString();
+            string param = JsonMapper.ToJson(map);
 
             callSdkApi("sendExtData", param);
         }
@@ -103,7 +103,7 @@ namespace SdkCenter
                 map = new Dictionary<string, string>();
             }
 
-            string param = JsonMapper.ToJson(map).ToString();
+            string param = JsonMapper.ToJson(map);
 
             callSdkApi("exitSdk", param);
         }
@@ -115,7 +115,7 @@ namespace SdkCenter
                 map = new Dictionary<string, string>();
             }
 
-            string param = JsonMapper.ToJson(map).ToString();
+            string param = JsonMapper.ToJson(map);
 
             callSdkApi("showExit", param);
         }

@@ -116,7 +116,7 @@ namespace SdkCenter
                     map.Add("passToken", token);
                     map.Add("passSsid", sid);
                     map.Add("passName", passName);
-                    string json_str = JsonMapper.ToJson(map).ToString();
+                    string json_str = JsonMapper.ToJson(map);
 
                     Debug.Log("SdkLoginUc onVerifySsid passName = " + passName);
 
